@@ -275,6 +275,24 @@ public class TextureController : MonoBehaviour
             m_TextureElement[i].textureElement.GetComponentInChildren<CanvasGroup>().alpha = i == index ? .5f : 1f;
         }
         ShawPanel();
+
+        // The texture panel gets one button per texture of the selected element.
+        for (int i = 0; i < TextureButtons.Count; i++)
+        {
+            Destroy(TextureButtons[i]);
+        }
+        TextureButtons.Clear();
+        for (int j = 0; currentIndex >= 0 && j < m_TextureElement[currentIndex].textures.Length; j++)
+        {
+            GameObject textureButtonGO = Instantiate(TextureButtonTemplate, TextureButtonTemplate.transform.position, TextureButtonTemplate.transform.rotation) as GameObject;
+            textureButtonGO.transform.SetParent(TextureButtonTemplate.transform.parent);
+            textureButtonGO.transform.localScale = Vector3.one;
+            textureButtonGO.SetActive(true);
+            int texture = j;
+            textureButtonGO.GetComponentInChildren<Button>().onClick.AddListener(() => { m_TextureElement[currentIndex].index = texture; SetTexture(texture); });
+            textureButtonGO.GetComponentInChildren<RawImage>().texture = m_TextureElement[currentIndex].icons[j];
+            TextureButtons.Add(textureButtonGO);
+        }
     }
 
     private void ShawPanel()
@@ -321,7 +339,8 @@ public class TextureController : MonoBehaviour
 
     public void CloseAll()
     {
-
+        DialoguePanel.SetActive(false);
+        OnTextureButtonClick(currentIndex);
     }
 
     // Update is called once per frame

@@ -20,7 +20,7 @@ namespace SyroLio.UI.Atlas
 
         public void SetSprite(string name)
         {
-           
+            Image.sprite = System.Array.Find(Resources.LoadAll<Sprite>(_atlasName), sprite => sprite.name == name);
         }
 
         public string AtlasName

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TrickJoystik : MonoBehaviour
+{
+    public static bool oppositeSpin;
+}
