@@ -10,15 +10,13 @@ namespace NatCorderU.Core
 
     public struct Configuration
     {
-        public readonly int width, height, framerate, bitrate, keyframeInterval;
+        public readonly int width, height, framerate;
 
         public Configuration(int width, int height, int framerate, int bitrate, int keyframeInterval)
         {
             this.width = width;
             this.height = height;
             this.framerate = framerate;
-            this.bitrate = bitrate;
-            this.keyframeInterval = keyframeInterval;
         }
     }
 

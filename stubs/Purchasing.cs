@@ -8,8 +8,8 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PaymentDeclined }
     public enum InitializationFailureReason { PurchasingUnavailable }
 
@@ -32,7 +32,7 @@ namespace UnityEngine.Purchasing
     public interface IAppleExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
     public interface IPurchasingModule { }
 
-    public class ProductDefinition { public string id, storeSpecificId; public ProductType type; }
+    public class ProductDefinition { public string id, storeSpecificId; }
     public class ProductMetadata { public string localizedPriceString = "", localizedDescription = ""; }
 
     public class Product
@@ -62,7 +62,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
+            products.Add(new ProductDefinition { id = id, storeSpecificId = id });
             return this;
         }
     }
