@@ -74,8 +74,7 @@ public class TextureController : MonoBehaviour
             textureElementGO.GetComponentInChildren<Text>().text = m_TextureElement[i].name;
             m_TextureElement[i].textureElement = textureElementGO;
 
-            Texture _t = null;
-            _t = m_TextureElement[i].Defoult;
+            Texture texture = m_TextureElement[i].Defoult;
 
             // The saved value is a texture name. If none matches, the default stays and index is
             // unchanged. With duplicate names, the last match wins.
@@ -85,7 +84,7 @@ public class TextureController : MonoBehaviour
                 {
                     if (m_TextureElement[i].textures[j].name == PlayerPrefs.GetString(m_TextureElement[i].name))
                     {
-                        _t = m_TextureElement[i].textures[j];
+                        texture = m_TextureElement[i].textures[j];
                         m_TextureElement[i].index = j;
                     }
                 }
@@ -95,11 +94,11 @@ public class TextureController : MonoBehaviour
             // texture set.
             if (m_TextureElement[i].name == "SHIRT")
             {
-                m_TextureElement[i].mat.SetTexture("_MainTex", _t);
+                m_TextureElement[i].mat.SetTexture("_MainTex", texture);
             }
             else if (m_TextureElement[i].name == "PANTS")
             {
-                m_TextureElement[i].mat.SetTexture("_MainTex2", _t);
+                m_TextureElement[i].mat.SetTexture("_MainTex2", texture);
             }
 
         }
@@ -309,15 +308,14 @@ public class TextureController : MonoBehaviour
 
     private void SetTexture(int index)
     {
-        Texture _t;
-        _t = m_TextureElement[currentIndex].textures[index];
+        Texture texture = m_TextureElement[currentIndex].textures[index];
         if (m_TextureElement[currentIndex].name == "SHIRT")
         {
-            m_TextureElement[currentIndex].mat.SetTexture("_MainTex", _t);
+            m_TextureElement[currentIndex].mat.SetTexture("_MainTex", texture);
         }
         else if (m_TextureElement[currentIndex].name == "PANTS")
         {
-            m_TextureElement[currentIndex].mat.SetTexture("_MainTex2", _t);
+            m_TextureElement[currentIndex].mat.SetTexture("_MainTex2", texture);
         }
         // Saved immediately, before Apply. EndEdit restores the snapshot if the change is never
         // applied.
