@@ -273,7 +273,7 @@ public class TextureController : MonoBehaviour
             // The selected element is shown at half alpha.
             m_TextureElement[i].textureElement.GetComponentInChildren<CanvasGroup>().alpha = i == index ? .5f : 1f;
         }
-        ShawPanel();
+        ShowPanel();
 
         // The texture panel gets one button per texture of the selected element.
         for (int i = 0; i < TextureButtons.Count; i++)
@@ -294,7 +294,7 @@ public class TextureController : MonoBehaviour
         }
     }
 
-    private void ShawPanel()
+    private void ShowPanel()
     {
         if (currentIndex >= 0)
         {
