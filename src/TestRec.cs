@@ -20,9 +20,9 @@ public class TestRec : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        (Rec.GetComponent<Image>()).color = Replay.IsRecording ? Color.red : Color.white;
+        Rec.GetComponent<Image>().color = Replay.IsRecording ? Color.red : Color.white;
         // Locked while recording so the threading choice cannot change mid-capture.
-        RecMultiThreading.interactable = Replay.IsRecording ? false : true;
+        RecMultiThreading.interactable = !Replay.IsRecording;
         MultiThreading = RecMultiThreading.isOn;
     }
 
@@ -31,7 +31,7 @@ public class TestRec : MonoBehaviour {
           if (!Replay.IsRecording) {
 		// Capture size follows the current screen resolution.
 		var configuration = new Configuration (Screen.width, Screen.height, 25, 5909759, 3);
-		Replay.StartRecording (Camera.main,configuration,new VideoCallback (OnVideo), null);
+		Replay.StartRecording (Camera.main,configuration, OnVideo, null);
       	}
       	else
       		Replay.StopRecording();
