@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class TestQuality : MonoBehaviour
 {
-    public TestQuality()
-    {
-    }
-
     public void QualitySetting(int quality)
     {
         // Forces quality level 4 first, then applies the texture limit on top. A limit of 0 is
