@@ -185,10 +185,7 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     }
 
-    public struct Quaternion
-    {
-        public static Quaternion identity => new Quaternion();
-    }
+    public struct Quaternion { }
 
     public struct Color
     {
