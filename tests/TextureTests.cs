@@ -59,7 +59,6 @@ public class TextureTests
     public void AtlasImageShowsNamedSprite()
     {
         Scenes scene = Scenes.BuildMainMenu();
-        scene.Atlas.AtlasName = "PlaceholderAtlas";
         scene.Atlas.SetSprite("Icon2");
         Assert.Equal("Icon2", scene.Atlas.Image.sprite.name);
         scene.Atlas.SetSprite("Icon1");
